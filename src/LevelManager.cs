@@ -1,0 +1,174 @@
+using System;
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Runs a level: camera size, music, completion with stars saved to the profile, and the failure
+/// screen.
+/// </summary>
+public class LevelManager : MonoBehaviour
+{
+	public delegate void OnLevelCompleteEvent();
+
+	public CompleteScreen completeScreen;
+
+	public GameObject desperateSituationScreen;
+
+	public StarCounterManager starCounterManager;
+
+	public StarPanelItem[] completeStarsItems;
+
+	public GameObject uiElementsPanel;
+
+	public bool isLevelCompleted;
+
+	public static LevelManager instance;
+
+	public LevelSettings levelSettings;
+
+	public event OnLevelCompleteEvent OnComplete;
+
+	public void Awake()
+	{
+		// This subscribes on every Awake, even when instance is already set.
+		EventDispatcher<LevelMessageEvent>.OnEvent += new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+		if (LevelManager.instance == null)
+		{
+			LevelManager.instance = this;
+		}
+	}
+
+	private void Start()
+	{
+		Time.timeScale = 1f;
+		base.StartCoroutine(SoundsManager.instance.PlayLevelBackgroundMusic(MadLevelManager.MadLevel.currentLevelName));
+		// A value of -1 is SleepTimeout.NeverSleep, so the screen stays on during a level.
+		Screen.sleepTimeout = -1;
+		print("SLEEP TIMEOUT:" + Screen.sleepTimeout + "," + SleepTimeout.NeverSleep);
+		this.ConfigureMainCamera();
+	}
+
+	private void ConfigureMainCamera()
+	{
+		Camera main = Camera.main;
+		// The aspect is multiplied by 10 and truncated. For example, 4:3 is 1.333, which gives 13
+		// and selects the iPad camera size.
+		int num = (int)(main.aspect * 10f);
+		Rect rect = main.rect;
+		print(string.Concat(new object[]
+		{
+			"SSSSSSSSSS:",
+			main.aspect,
+			"/",
+			num,
+			":",
+			Screen.width,
+			":",
+			Screen.height,
+			":",
+			Screen.width / Screen.height * 100f
+		}));
+		if (num == 13)
+		{
+			if (this.levelSettings)
+			{
+				main.orthographicSize = this.levelSettings.IPadCameraSize;
+			}
+			else
+			{
+				main.orthographicSize = 4.4f;
+			}
+		}
+		else if (main.aspect == 1.5f && this.levelSettings != null && this.levelSettings.Ratio_1_5_CameraSize > 0f)
+		{
+			main.orthographicSize = this.levelSettings.Ratio_1_5_CameraSize;
+		}
+		else
+		{
+			main.orthographicSize = 3.7f;
+		}
+		main.rect = rect;
+	}
+
+	public void OnLevelMessage(Event<LevelMessageEvent> obj)
+	{
+	}
+
+	public void CompleteLevel()
+	{
+		this.OnLevelComplete();
+	}
+
+	protected void OnLevelComplete()
+	{
+		base.StartCoroutine(this.StopMusicAndPlayTadaaa());
+		this.completeScreen.gameObject.SetActive(true);
+		// Stars 1 to starsCountValue are saved as "star_1"… booleans, which
+		// ConstructionLevelsScreen reads back.
+		for (int i = 0; i < this.starCounterManager.starsCountValue; i++)
+		{
+			MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, "star_" + (i + 1), true);
+		}
+		MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
+		this.isLevelCompleted = true;
+		this.uiElementsPanel.SetActive(false);
+		base.StartCoroutine(this.OnLevelCompleteAnimations());
+		if (this.OnComplete != null)
+		{
+			this.OnComplete();
+		}
+	}
+
+	private IEnumerator StopMusicAndPlayTadaaa()
+	{
+		SoundsManager.instance.lowSoundSnapshot.TransitionTo(2f);
+		yield return new WaitForSeconds(0.2f);
+		SoundsManager.instance.PlayLevelCompleteTadamSound(1f);
+		yield break;
+	}
+
+	private IEnumerator OnLevelCompleteAnimations()
+	{
+		yield return new WaitForSeconds(1f);
+		for (int i = 0; i < this.starCounterManager.starsCountValue; i++)
+		{
+			print("----Activate");
+			this.completeStarsItems[i].Activate();
+			this.completeScreen.drawStarSound.Play();
+			yield return new WaitForSeconds(0.7f);
+		}
+		// The next button appears only after all the stars are animated, and only if a next level
+		// exists.
+		if (this.isLevelCompleted && MadLevelManager.MadLevel.HasNext(MadLevelManager.MadLevel.Type.Level))
+		{
+			this.completeScreen.nextButton.gameObject.SetActive(true);
+		}
+		yield break;
+	}
+
+	public void DesperateSituation()
+	{
+		print("GameOver");
+		base.StartCoroutine(this.DesperateSituationCoroutine());
+	}
+
+	private IEnumerator DesperateSituationCoroutine()
+	{
+		// The failure screen appears 2 seconds after the failure, with its sound played first.
+		yield return new WaitForSeconds(2f);
+		SoundsManager.instance.PlayDesperateSituationSound();
+		yield return new WaitForEndOfFrame();
+		this.uiElementsPanel.SetActive(false);
+		this.isLevelCompleted = true;
+		this.desperateSituationScreen.SetActive(true);
+		yield break;
+	}
+
+	/// <summary>
+	/// Takes any event object but only logs that it is not implemented.
+	/// </summary>
+	public void Notify(object ev)
+	{
+		print("Notify not implemented");
+	}
+}

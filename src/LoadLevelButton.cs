@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LoadLevelButton : MonoBehaviour {
+    public string levelName;
+    // Use this for initialization
+    void Start () {
+	   // Wired in code; an Inspector entry as well would fire OnClick twice.
+	   GetComponent<Button>().onClick.AddListener(OnClick);
+    }
+    public void OnClick()
+    {
+        SoundsManager.instance.PlayClickSound();
+        GameManager.instance.LoadLevelByName(levelName);
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+
+public class StartScreenManager : MonoBehaviour
+{
+	public GameObject person;
+
+	public GameObject background;
+
+	public GameObject downloadApkBuildButton;
+
+	private void Awake()
+	{
+		if (this.downloadApkBuildButton != null)
+		{
+			UnityEngine.Object.Destroy(this.downloadApkBuildButton);
+		}
+	}
+
+	private void Start()
+	{
+		print("START SCREEN MANAGER");
+		this.ResizeBackground();
+	}
+
+	private void ResizeBackground()
+	{
+		if (this.background == null)
+		{
+			return;
+		}
+		Camera main = Camera.main;
+		SpriteRenderer spriteRenderer = this.background.GetComponent<SpriteRenderer>();
+		float x = spriteRenderer.bounds.size.x;
+		float y = spriteRenderer.bounds.size.y;
+		// The visible world height is twice the orthographic size. For example, size 3.7 gives 7.4
+		// units.
+		float num = (float)(main.orthographicSize * 2.0);
+		print("worldScreenHeight:" + num);
+		float num2 = num / (float)Screen.height * (float)Screen.width;
+		print("worldScreenWidth:" + num2);
+		float num3 = num2 / x;
+		// Both axes are scaled by the width ratio and then enlarged by 3 percent, so the
+		// background overfills the screen width.
+		Vector2 vector = new Vector2(num3, this.background.transform.localScale.y * num3) * 1.03f;
+		this.background.transform.localScale = vector;
+		print("TRANSO");
+	}
+
+	public void OpenDownloadBuildUrl()
+	{
+	}
+}
