@@ -1,5 +1,3 @@
-using BaseFramework;
-
 /// <summary>
 /// Handlers receive the wrapper, so the payload is read from its data field.
 /// </summary>

@@ -21,3 +21,7 @@ public struct OnCollisionEvent
 {
 	public GameObject collisonGameObject;
 }
+
+public struct OnStarPickedUpEvent
+{
+}
