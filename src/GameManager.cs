@@ -146,8 +146,7 @@ public class GameManager : MonoBehaviour
 
 	public void LoadLevelAndClickSound(MadLevelIcon icon)
 	{
-		// Loads the level of the chosen icon; despite the method name, no click sound is played
-		// here.
+		SoundsManager.instance.PlayClickSound();
 		this.loadingAsync = MadLevel.LoadLevelByNameAsync(icon.level.name);
 		StartCoroutine(this.CheckLoadingLevelAsync());
 	}

@@ -12,7 +12,7 @@ namespace MadLevelManager {
 		
 		void OnGUI() {
 			Vector3 pos = Camera.main.WorldToScreenPoint(transform.position);
-			GUI.Label(new Rect(pos.x - 50, pos.y + 100, 100, 50), "Lose");
+			GUI.Label(new Rect(pos.x - 50, Screen.height - pos.y + 100, 100, 50), "Lose");
 		}
 	}
 }
