@@ -10,15 +10,14 @@ public class FallDetector : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D coll)
 	{
-		// The flag is set before the tag check, so the first collider of any tag uses up the one
-		// fall sound.
+		// Only the car sets the flag, so the fall sound plays once, when the car falls in.
 		if (this.isFalling)
 		{
 			return;
 		}
-		this.isFalling = true;
 		if (coll.CompareTag("Player"))
 		{
+			this.isFalling = true;
 			SoundsManager.instance.PlayFallSound(0.7f);
 		}
 	}

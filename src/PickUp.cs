@@ -20,6 +20,7 @@ public class PickUp : MonoBehaviour {
 		if (other.gameObject.CompareTag("Player")){
 			isBumped = true;
             animator.SetBool("disapear", true);
+            StartCoroutine(DestroyStar());
 			// StarCounterManager listens for this event and caps its count at three.
 			EventDispatcherExt.Broadcast<OnStarPickedUpEvent>(new OnStarPickedUpEvent());
         }

@@ -15,7 +15,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip _clip;
+        public AudioClip clip { get { return _clip; } set { if (value != _clip) isPlaying = false; _clip = value; } }
         public bool mute, playOnAwake = true, loop;
         public float pitch = 1;
         public bool isPlaying { get; private set; }
