@@ -92,7 +92,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToList())
                 if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear();
-            frame = 0; sceneToLoad = null; loading = null; SceneManager.active = "";
+            frame = 0; sceneToLoad = null; loading = null; SceneManager.active = ""; Scenes.Clear();
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
             Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Input.mousePosition = Vector3.zero; Input.acceleration = Vector3.zero;
