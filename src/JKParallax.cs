@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Objects named with "JKPrllx_&lt;number&gt;" shift against camera motion in proportion to that
+/// Objects named with "JKPrllx_&lt;number&gt;" shift with camera motion in proportion to that
 /// number.
 /// </summary>
 public class JKParallax : MonoBehaviour
@@ -56,8 +56,8 @@ public class JKParallax : MonoBehaviour
 			{
 				JKParallax.ParallaxLayer item;
 				item.transform = gameObject.transform;
-				// The number is negated. For example, "JKPrllx_0.5" gives -0.5, so when the camera
-				// moves +2 on x the layer moves -1.
+				// The number is negated. For example, "JKPrllx_0.5" gives -0.5, and the camera's change
+				// is taken as prev - current, so when the camera moves +2 on x the layer moves +1.
 				item.magnitude = -1f * float.Parse(match.Groups[1].Value);
 				this.paralaxLayers.Add(item);
 			}

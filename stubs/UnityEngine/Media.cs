@@ -90,6 +90,8 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
+    public class ParticleSystemRenderer : Renderer { }
+
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
