@@ -117,7 +117,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280, height = 720, sleepTimeout = SleepTimeout.SystemSetting;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
 
     public static class SleepTimeout
