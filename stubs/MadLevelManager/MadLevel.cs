@@ -32,7 +32,7 @@ namespace MadLevelManager
             }
         }
 
-        /// Lines of "name,type,group,arguments"; a test may hand in its own.
+        // Lines of "name,type,group,arguments"; a test may hand in its own.
         public static void Configure(string config)
         {
             levels = config.Split('\n').Where(l => l.Trim() != "").Select(l => l.Trim().Split(',')).Select(p => new MadLevelEntry
