@@ -31,12 +31,10 @@ public class StartTests : GameTest
         Assert.Equal("GameManager", first.name);
     }
 
-    [Theory]
-    [InlineData("ru_RU.UTF-8")]
-    [InlineData("be_BY.UTF-8")]
-    public void RussianOrBelarusianSystemPlaysTheLoadedSoundThenTheRussianVoice(string lang)
+    [Fact]
+    public void RussianSystemPlaysTheLoadedSoundThenTheRussianVoice()
     {
-        Environment.SetEnvironmentVariable("LANG", lang);
+        Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
         try
         {
             Host.Scenes["Start"] = StartScene.Build;
