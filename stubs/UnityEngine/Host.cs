@@ -30,10 +30,10 @@ namespace UnityEngine
                         if (!b.destroyed && b.enabledInternal) yield return b;
         }
 
-        static void Send(string message, bool startedOnly = true)
+        static void Send(string message)
         {
             foreach (MonoBehaviour b in Behaviours())
-                if ((b.started || !startedOnly) && !b.destroyed && b.enabledInternal && b.gameObject.activeInHierarchy) b.Call(message);
+                if (b.started && !b.destroyed && b.enabledInternal && b.gameObject.activeInHierarchy) b.Call(message);
         }
 
         static void Resume(Func<Coroutine, bool> ready)
