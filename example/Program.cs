@@ -26,6 +26,7 @@ public static class StartScene
         GameObject sounds = Create("SoundsManager");
         SoundsManager sm = sounds.AddComponent<SoundsManager>();
         sm.loadedSound = Create("loadedSound", sounds.transform).AddComponent<AudioSource>();
+        sm.loadedSound.clip = AudioClip.Create("loadedSound", 44100, 1, 44100, false);
         sm.startVoice = Create("startVoice", sounds.transform).AddComponent<AudioSource>();
         sm.backgroundMusic = Create("backgroundMusic", sounds.transform).AddComponent<AudioSource>();
         sm.soundsSource = Create("soundsSource", sounds.transform).AddComponent<AudioSource>();

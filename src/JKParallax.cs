@@ -58,7 +58,7 @@ public class JKParallax : MonoBehaviour
 				item.transform = gameObject.transform;
 				// The number is negated. For example, "JKPrllx_0.5" gives -0.5, and the camera's change
 				// is taken as prev - current, so when the camera moves +2 on x the layer moves +1.
-				item.magnitude = -1f * float.Parse(match.Groups[1].Value);
+				item.magnitude = -1f * float.Parse(match.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 				this.paralaxLayers.Add(item);
 			}
 		}

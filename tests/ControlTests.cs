@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using ALVIVO.Assets;
@@ -358,6 +359,7 @@ public class ControlTests : GameTest
     [Fact]
     public void CameraGlidesToItsZoneAndSceneryMoves()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         var cam = Add<Camera>("cam", null, "MainCamera");
         cam.transform.position = new Vector3(0, 0, -10);
         cam.gameObject.AddComponent<JKParallax>();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,7 @@ public abstract class GameTest : IDisposable
 {
     readonly StringWriter log = new StringWriter();
     readonly TextWriter stdout = Console.Out;
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     protected GameTest()
     {
@@ -23,7 +25,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(log);
     }
 
-    public void Dispose() { Console.SetOut(stdout); }
+    public void Dispose() { Console.SetOut(stdout); CultureInfo.CurrentCulture = culture; }
 
     protected string Log { get { return log.ToString(); } }
     protected int Count(string text) { return Log.Split('\n').Count(l => l.TrimEnd() == text); }

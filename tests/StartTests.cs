@@ -23,9 +23,13 @@ public class StartTests : GameTest
         Assert.True(screen.downloadApkBuildButton == null);
 
         GameManager first = GameManager.instance;
+        ClearLog();
         MadLevel.LoadLevelByName("Start");
         Host.Frame();
         Host.Frame();
+        Assert.DoesNotContain("startVoice", Log);
+        Assert.Single(GameObject.FindObjectsOfType<SoundsManager>());
+        Assert.True(SoundsManager.instance.backgroundMusic.isPlaying);
         Assert.Single(GameObject.FindObjectsOfType<GameManager>());
         Assert.Same(first, GameManager.instance);
         Assert.Equal("GameManager", first.name);
@@ -41,10 +45,12 @@ public class StartTests : GameTest
             MadLevel.LoadLevelByName("Start");
             Host.Run(1.02f);
             Assert.Equal(SystemLanguage.Russian, GameManager.instance.Language);
-            Assert.Contains("sound loadedSound: none", Log);
+            Assert.Contains("sound loadedSound: loadedSound", Log);
             Assert.DoesNotContain("startVoiceRu", Log);
             Host.Run(1.1f);
             Assert.Contains("sound soundsSource: startVoiceRu", Log);
+            Host.Run(.5f);
+            Assert.Contains("sound backgroundMusic: mainThemeMusic", Log);
         }
         finally { Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8"); }
     }

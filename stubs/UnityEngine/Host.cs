@@ -60,13 +60,13 @@ namespace UnityEngine
             Resume(c => c.frame < frame && (c.wait == Coroutine.Null || (c.wait is WaitForSeconds && Time.time >= c.until - 1e-5f)));
             Send("OnGUI");
             Resume(c => c.wait is WaitForEndOfFrame && c.stamp < phase);
+            if (loading != null) { if (loading.progress < 0.9f) loading.progress = 0.9f; else { sceneToLoad = loading.name; loading.isDone = true; loading.progress = 1; loading = null; } }
+            if (sceneToLoad != null) Load();
             foreach (var d in destroyQueue.Where(d => Time.time >= d.Item2 - 1e-5f).ToList())
             {
                 destroyQueue.Remove(d);
                 DestroyNow(d.Item1);
             }
-            if (loading != null) { if (loading.progress < 0.9f) loading.progress = 0.9f; else { sceneToLoad = loading.name; loading.isDone = true; loading.progress = 1; loading = null; } }
-            if (sceneToLoad != null) Load();
             MouseButtonUp = false;
         }
 
