@@ -10,6 +10,7 @@ public class DraggableEasing : MonoBehaviour
     Vector3 offset;
     Vector3 prevCursorPos;
     Animator anim;
+    bool endPointReached;
 
     public event EndPointReach OnEndPointReached;
 
@@ -33,6 +34,7 @@ public class DraggableEasing : MonoBehaviour
         // The start point is reset on every press, so the distance check is measured from where
         // this drag began.
         startPos = gameObject.transform.position;
+        endPointReached = false;
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         offset = mousePos - startPos;
 
@@ -107,11 +109,10 @@ public class DraggableEasing : MonoBehaviour
         {
             var dist = Mathf.Abs(transform.position.y - startPos.y);
             print("Dist:" + dist);
-            // Reaching maxDist resets the animation and raises OnEndPointReached each time it is
-            // passed.
-            if (dist >= maxDist)
+            // Reaching maxDist resets the animation and raises OnEndPointReached once per press.
+            if (dist >= maxDist && !endPointReached)
             {
-
+                endPointReached = true;
                 EndPointReached();
             }
         }

@@ -51,6 +51,7 @@ public class GasWall : BaseBehaviour
                 {
                     playerIsBurnt = true;
                     BurnPlayer(Player.instance);
+                    break;
                 }
             }
         }

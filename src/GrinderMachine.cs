@@ -85,7 +85,7 @@ public class GrinderMachine : BaseBehaviour {
                 (GameObject) Instantiate(
                     rockTempl,
                     spawnerObject.position,
-                    new Quaternion(0, 0, Random.Range(0f, 360f), 0)
+                    Quaternion.Euler(0, 0, Random.Range(0f, 360f))
                 );
             rock.transform.parent = rocksParent;
             // Uniform scale between 70% and 100% of the template's x scale. For example, a

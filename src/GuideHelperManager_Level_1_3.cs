@@ -21,8 +21,7 @@ public class GuideHelperManager_Level_1_3 : GuideHelperManager
     // Use this for initialization
     void Start()
     {
-        // Subscribed to a static dispatcher and never removed, so the handler can outlive this
-        // object.
+        // Subscribed to a static dispatcher, so OnDestroy removes the handler.
         EventDispatcher<OnPointerClickEvent>.OnEvent += OnPointerTargetClick;
         if (doorBellButton != null)
             doorBellButton.OnClick += DoorBellClicked;
@@ -39,6 +38,11 @@ public class GuideHelperManager_Level_1_3 : GuideHelperManager
         }
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher<OnPointerClickEvent>.OnEvent -= OnPointerTargetClick;
+    }
+
     void DoorDetected()
     {
         if (!doorBellIsClicked)
@@ -49,8 +53,7 @@ public class GuideHelperManager_Level_1_3 : GuideHelperManager
     }
 
     /// <summary>
-    /// A destroyed Unity object compares equal to null, so this stops the static event from
-    /// reaching a dead component.
+    /// A destroyed Unity object compares equal to null.
     /// </summary>
     void OnPointerTargetClick(Event<OnPointerClickEvent> obj)
     {

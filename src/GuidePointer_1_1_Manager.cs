@@ -24,10 +24,15 @@ public class GuidePointer_1_1_Manager : MonoBehaviour
 		EventDispatcher<LevelMessageEvent>.OnEvent += new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
 	}
 
+	private void OnDestroy()
+	{
+		EventDispatcher<OnPointerClickEvent>.OnEvent -= new Action<Event<OnPointerClickEvent>>(this.OnPointerFingerTargedClicked);
+		EventDispatcher<LevelMessageEvent>.OnEvent -= new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+	}
+
 	private void OnPointerFingerTargedClicked(Event<OnPointerClickEvent> obj)
 	{
-		// The static event can still call into a destroyed component; Unity's == null check
-		// catches that.
+		// Unity reports a destroyed component as null.
 		if (this == null)
 		{
 			return;

@@ -38,6 +38,11 @@ public class LevelManager : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		EventDispatcher<LevelMessageEvent>.OnEvent -= new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+	}
+
 	private void Start()
 	{
 		Time.timeScale = 1f;
@@ -66,7 +71,7 @@ public class LevelManager : MonoBehaviour
 			":",
 			Screen.height,
 			":",
-			Screen.width / Screen.height * 100f
+			(float)Screen.width / Screen.height * 100f
 		}));
 		if (num == 13)
 		{

@@ -53,7 +53,7 @@ public class MovableByRollControl : MonoBehaviour {
             }
 
 
-            transform.position = transform.position + (Vector3)move;
+            transform.localPosition = transform.localPosition + (Vector3)move;
         }
 
         prevControlValue = control.Value;

@@ -97,6 +97,8 @@ public class PlayerBehavior : MonoBehaviour {
 
 	private void Update()
 	{
+		if (CurrentPath == null)
+			return;
 		if (Input.touchCount > 0) {
 			Touch touch = Input.GetTouch (0);
 			if(touch.phase == TouchPhase.Ended)
@@ -283,9 +285,9 @@ public class PlayerBehavior : MonoBehaviour {
 	private void Flip(Vector3 dir)
 	{
 		// CompareTo gives -1, 0 or 1; the transform turns round when its right.x does not match,
-		// e.g. moving left (-1) with right.x at 1.
+		// e.g. moving left (-1) with right.x at 1, and keeps its facing on no horizontal move (0).
 		float nCompareX = dir.x.CompareTo(0.0f);//CompareTo(object) returns Int32.
-		if(TM.right.x != nCompareX) // if difference is true,
+		if(nCompareX != 0 && TM.right.x != nCompareX) // if difference is true,
 		{
 			TM.right *= -1;
 		}

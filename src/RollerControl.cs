@@ -30,6 +30,8 @@ public class RollerControl : MonoBehaviour
     void OnMouseDown()
     {
         print("!!-DOWN");
+        // A new grab starts from the pointer's angle, so the dial does not jump to it.
+        prevAngle = Vector3.Angle(Vector3.right, ((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - controlPosition).normalized);
     }
 
     void OnMouseDrag()

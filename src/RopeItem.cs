@@ -5,7 +5,7 @@ public class RopeItem : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SpringJoint2D joist = GetComponent<SpringJoint2D>();
-		// GetComponentInParent checks this object first, then its ancestors.
-		joist.connectedBody = gameObject.GetComponentInParent<Rigidbody2D>();
+		// The joint's own body is on this object, so the lookup starts at the parent.
+		joist.connectedBody = transform.parent.gameObject.GetComponentInParent<Rigidbody2D>();
 	}
 }

@@ -21,10 +21,14 @@ public class StarCounterManager : MonoBehaviour {
 		EventDispatcher<OnStarPickedUpEvent>.OnEvent += OnStarPickedUp;
 	}
 
+	void OnDestroy()
+	{
+		EventDispatcher<OnStarPickedUpEvent>.OnEvent -= OnStarPickedUp;
+	}
+
 	private void OnStarPickedUp(Event<OnStarPickedUpEvent> obj)
 	{
-        // Unity reports a destroyed object as null, and the static event can still call in after
-        // this object is destroyed.
+        // Unity reports a destroyed object as null.
         if (this == null) return;
 		if (starsCountValue < 3)
         {

@@ -42,7 +42,7 @@ public class StartScreenManager : MonoBehaviour
 		float num3 = num2 / x;
 		// Both axes are scaled by the width ratio and then enlarged by 3 percent, so the
 		// background overfills the screen width.
-		Vector2 vector = new Vector2(num3, this.background.transform.localScale.y * num3) * 1.03f;
+		Vector2 vector = new Vector2(this.background.transform.localScale.x * num3, this.background.transform.localScale.y * num3) * 1.03f;
 		this.background.transform.localScale = vector;
 		print("TRANSO");
 	}

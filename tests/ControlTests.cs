@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ALVIVO.Assets;
 using UnityEngine;
 using Xunit;
@@ -84,6 +85,9 @@ public class ControlTests : GameTest
         Assert.Equal(1, N("rollTickSound"));
         Assert.Equal(92.862f, d.Value, 2);
         Assert.Equal(.005724f, X(n), 4);
+        Msg(d, "OnMouseDown", 1);
+        Drag(d, 1);
+        Assert.Equal(92.862f, d.Value, 2);
     }
 
     [Fact]
@@ -119,6 +123,7 @@ public class ControlTests : GameTest
         Drag(rope, 0, -.5f);
         Assert.Equal(new Vector3(0, -1), rope.transform.position);
         Drag(rope, 0, -2.5f);
+        Drag(rope, 0, -3);
         Assert.Equal(1, ends);
         Assert.True(a.GetCurrentAnimatorStateInfo(0).IsName("default"));
         Assert.False(b.isKinematic);
@@ -231,6 +236,7 @@ public class ControlTests : GameTest
         var rope = Add<Rigidbody2D>("rope");
         var item = Add<SpringJoint2D>("item", rope.transform);
         item.gameObject.AddComponent<RopeItem>();
+        item.gameObject.AddComponent<Rigidbody2D>();
         On(wall, wood, own, drops, crate, box, rd, cm, mod, item, rope);
         Host.Frame();
         var msgs = new List<string>();
@@ -319,6 +325,18 @@ public class ControlTests : GameTest
         Assert.True(fa.GetBool("slide_right"));
         Drag(t.roller, 0, 1);
         Assert.False(f.activeSelf);
+
+        Load("Construction_3");
+        ClearLog();
+        EventDispatcherExt.Broadcast(new LevelMessageEvent { message = "player_bumps_into_crate" });
+        Assert.DoesNotContain("Message event", Log);
+        Assert.False(Dead<OnPointerClickEvent>() || Dead<LevelMessageEvent>() || Dead<OnStarPickedUpEvent>());
+    }
+
+    static bool Dead<T>()
+    {
+        var e = (System.Delegate)typeof(EventDispatcher<T>).GetField("OnEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        return e != null && e.GetInvocationList().Any(d => d.Target is Object o && o == null);
     }
 
     [Fact]
@@ -335,7 +353,7 @@ public class ControlTests : GameTest
         w.transform.position = new Vector3(3, 3);
         On(w);
         Host.Frame();
-        Assert.Equal(Vector3.zero, w.transform.position);
+        Assert.Equal((1f, Vector3.zero), (w.transform.right.x, w.transform.position));
         Host.Run(.8f);
         Assert.Equal((1f, new Vector3(4, 0)), (w.transform.right.x, w.transform.position));
         Host.Frame();
