@@ -65,7 +65,7 @@ public class BalanceKranesMover : BaseBehaviour
         if (spawnCount >= maxSpawnCount)
         {
             spawnButton.OnClick -= Spawned;
-            StartCoroutine(CreateDelayCoroutine(2, ee));
+            StartCoroutine(CreateDelayCoroutine(2, MoveBalances));
             
         }
     }
@@ -80,7 +80,7 @@ public class BalanceKranesMover : BaseBehaviour
         }
     }
 
-    void ee()
+    void MoveBalances()
     {
         StartCoroutine(balance1Lift.Move(MoveDirection.Up));
         StartCoroutine(balance2Lift.Move(MoveDirection.Down));

@@ -32,28 +32,28 @@ public class ConstructionLevelsScreen : MonoBehaviour
 		// Lays out one element per level in the "Construction" group, with its lock state, stars
 		// and number.
 		string[] allLevelNames = MadLevel.GetAllLevelNames(MadLevel.Type.Level, "Construction");
-		int num = 1;
-		bool flag = false;
+		int levelNumber = 1;
+		bool previousCompleted = false;
 		this.levelElementTemplate.gameObject.SetActive(false);
-		foreach (string text in allLevelNames)
+		foreach (string levelName in allLevelNames)
 		{
 			LevelListElement levelElement = UnityEngine.Object.Instantiate(this.levelElementTemplate);
 			LevelListElement component = levelElement.GetComponent<LevelListElement>();
-			print("::::Next level" + MadLevelProfile.IsCompleted(text));
+			print("::::Next level" + MadLevelProfile.IsCompleted(levelName));
 			// The first level is active when not yet completed; any later level is active only if
 			// the level just before it was completed.
-			if (num == 1 && !MadLevelProfile.IsCompleted(text))
+			if (levelNumber == 1 && !MadLevelProfile.IsCompleted(levelName))
 			{
 				component.isLevelNextActive(true);
 			}
-			else if (MadLevelProfile.IsCompleted(text))
+			else if (MadLevelProfile.IsCompleted(levelName))
 			{
 				component.IsLevelCompleted(true);
-				flag = true;
+				previousCompleted = true;
 			}
 			else
 			{
-				if (flag)
+				if (previousCompleted)
 				{
 					component.isLevelNextActive(true);
 				}
@@ -61,34 +61,34 @@ public class ConstructionLevelsScreen : MonoBehaviour
 				{
 					component.isLevelLocked(true);
 				}
-				// After any level that is not completed, flag is cleared, so the levels after it
-				// stay locked.
-				flag = false;
+				// After any level that is not completed, previousCompleted is cleared, so the levels
+				// after it stay locked.
+				previousCompleted = false;
 			}
 			for (int j = 1; j <= 3; j++)
 			{
-				component.DisplayStar(j, MadLevelProfile.GetLevelBoolean(text, "star_" + j));
+				component.DisplayStar(j, MadLevelProfile.GetLevelBoolean(levelName, "star_" + j));
 			}
-			if (num == 1)
+			if (levelNumber == 1)
 			{
-				string[] array = text.Split(new char[]
+				string[] nameParts = levelName.Split(new char[]
 				{
 					'_'
 				});
 				// The first level's button loads "<prefix>_StartHistory", where the prefix is the
 				// level name up to its first underscore.
-				component.button.levelName = string.Format("{0}_StartHistory", array[0]);
+				component.button.levelName = string.Format("{0}_StartHistory", nameParts[0]);
 			}
 			else
 			{
-				component.button.levelName = text;
+				component.button.levelName = levelName;
 			}
-			component.SetNumber(num);
+			component.SetNumber(levelNumber);
 			levelElement.transform.SetParent(this.grid.gameObject.transform);
 			// The scale is reset because reparenting into the canvas grid can change it.
 			levelElement.transform.localScale = new Vector3(1f, 1f, 1f);
 			levelElement.gameObject.SetActive(true);
-			num++;
+			levelNumber++;
 		}
 	}
 }

@@ -37,10 +37,10 @@ public class ExitLevel : MonoBehaviour
 			print("Stop");
 			// JointMotor2D is a struct, so it is copied, changed and assigned back; only the first
 			// WheelJoint2D found gets its motor stopped.
-			WheelJoint2D componentInChildren = otherObj.GetComponentInChildren<WheelJoint2D>();
-			JointMotor2D motor = componentInChildren.motor;
+			WheelJoint2D wheelJoint = otherObj.GetComponentInChildren<WheelJoint2D>();
+			JointMotor2D motor = wheelJoint.motor;
 			motor.motorSpeed = 0f;
-			componentInChildren.motor = motor;
+			wheelJoint.motor = motor;
 			// SendMessage reaches the protected OnLevelComplete, which a direct call could not.
 			this.levelManager.SendMessage("OnLevelComplete");
 		}

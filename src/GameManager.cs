@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
 		}
 		// The language is still chosen on a copy that is being destroyed, but only the kept
 		// instance is used through instance.
-		SystemLanguage[] source = new SystemLanguage[]
+		SystemLanguage[] russianLanguages = new SystemLanguage[]
 		{
 			SystemLanguage.Russian,
 			SystemLanguage.Belarusian
@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
 		print("lang:" + Application.systemLanguage);
 		// Russian and Belarusian system languages both map to Russian; every other language maps
 		// to English.
-		if (source.Contains(Application.systemLanguage))
+		if (russianLanguages.Contains(Application.systemLanguage))
 		{
 			this._lang = SystemLanguage.Russian;
 		}

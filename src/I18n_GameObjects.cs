@@ -13,9 +13,8 @@ public class I18n_GameObjects : MonoBehaviour
 	{
 		// FindObjectsOfTypeAll also returns inactive objects, so language objects left disabled in
 		// the scene are found too.
-		GameObject[] source = (GameObject[])Resources.FindObjectsOfTypeAll(typeof(GameObject));
-		GameObject[] array = source;
-		foreach (GameObject gameObject in array)
+		GameObject[] gameObjects = (GameObject[])Resources.FindObjectsOfTypeAll(typeof(GameObject));
+		foreach (GameObject gameObject in gameObjects)
 		{
 			Match match = this._regex.Match(gameObject.name);
 			if (match.Success)

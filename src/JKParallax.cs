@@ -47,9 +47,9 @@ public class JKParallax : MonoBehaviour
 		// The current device acceleration is taken as the rest state for the accelerator code.
 		this.defautlAcceleration = Input.acceleration;
 		this.prevAcceleration = Input.acceleration;
-		GameObject[] array = UnityEngine.Object.FindObjectsOfType<GameObject>();
+		GameObject[] gameObjects = UnityEngine.Object.FindObjectsOfType<GameObject>();
 		this.CreateAcceleratorHookGameObject();
-		foreach (GameObject gameObject in array)
+		foreach (GameObject gameObject in gameObjects)
 		{
 			Match match = this.NameRx.Match(gameObject.name);
 			if (match.Success)
@@ -88,10 +88,9 @@ public class JKParallax : MonoBehaviour
 			{
 				// Each layer moves by the camera's change in position times its magnitude; z is
 				// left as it is.
-				Vector3 vector = (this.prevCamPoint - this.cam.position) * (parallaxLayer.magnitude / 1f);
+				Vector3 shift = (this.prevCamPoint - this.cam.position) * (parallaxLayer.magnitude / 1f);
 				Vector3 position = parallaxLayer.transform.position;
-				Vector3 position2 = new Vector3(position.x + vector.x, position.y + vector.y, position.z);
-				parallaxLayer.transform.position = position2;
+				parallaxLayer.transform.position = new Vector3(position.x + shift.x, position.y + shift.y, position.z);
 			}
 		}
 		this.prevCamPoint = this.cam.position;
@@ -99,19 +98,19 @@ public class JKParallax : MonoBehaviour
 
 	private void ChangeCameraByAccelerator()
 	{
-		Vector3 vector = this.lowpass();
-		Vector3 vector2 = (this.prevAcceleration - vector) * 0.4f;
-		this.cam.Translate(vector2.x, 0f, 0f);
-		this.prevAcceleration = vector;
+		Vector3 acceleration = this.lowpass();
+		Vector3 shift = (this.prevAcceleration - acceleration) * 0.4f;
+		this.cam.Translate(shift.x, 0f, 0f);
+		this.prevAcceleration = acceleration;
 	}
 
 	private Vector3 lowpass()
 	{
 		// t = 0.01 / 0.001 = 10, and Vector3.Lerp clamps t to 1, so the result equals the raw
 		// acceleration.
-		float num = 0.01f;
-		float num2 = 0.001f;
-		float t = num / num2;
+		float accelerometerUpdateInterval = 0.01f;
+		float lowPassKernelWidthInSeconds = 0.001f;
+		float t = accelerometerUpdateInterval / lowPassKernelWidthInSeconds;
 		this.lowPassValue = Vector3.Lerp(this.lowPassValue, Input.acceleration, t);
 		return this.lowPassValue;
 	}

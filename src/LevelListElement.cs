@@ -63,9 +63,9 @@ public class LevelListElement : MonoBehaviour
 	/// </summary>
 	public void DisplayStar(int number, bool enable)
 	{
-		string name = "star_" + number + "_a";
-		string name2 = "star_" + number;
-		string name3 = (!enable) ? name : name2;
-		this.startsPanel.transform.FindChild(name3).gameObject.SetActive(false);
+		string notEarnedName = "star_" + number + "_a";
+		string earnedName = "star_" + number;
+		string hiddenName = (!enable) ? notEarnedName : earnedName;
+		this.startsPanel.transform.FindChild(hiddenName).gameObject.SetActive(false);
 	}
 }

@@ -55,17 +55,17 @@ public class LevelManager : MonoBehaviour
 
 	private void ConfigureMainCamera()
 	{
-		Camera main = Camera.main;
+		Camera mainCamera = Camera.main;
 		// The aspect is multiplied by 10 and truncated. For example, 4:3 is 1.333, which gives 13
 		// and selects the iPad camera size.
-		int num = (int)(main.aspect * 10f);
-		Rect rect = main.rect;
+		int aspectTimesTen = (int)(mainCamera.aspect * 10f);
+		Rect rect = mainCamera.rect;
 		print(string.Concat(new object[]
 		{
 			"SSSSSSSSSS:",
-			main.aspect,
+			mainCamera.aspect,
 			"/",
-			num,
+			aspectTimesTen,
 			":",
 			Screen.width,
 			":",
@@ -73,26 +73,26 @@ public class LevelManager : MonoBehaviour
 			":",
 			(float)Screen.width / Screen.height * 100f
 		}));
-		if (num == 13)
+		if (aspectTimesTen == 13)
 		{
 			if (this.levelSettings)
 			{
-				main.orthographicSize = this.levelSettings.IPadCameraSize;
+				mainCamera.orthographicSize = this.levelSettings.IPadCameraSize;
 			}
 			else
 			{
-				main.orthographicSize = 4.4f;
+				mainCamera.orthographicSize = 4.4f;
 			}
 		}
-		else if (main.aspect == 1.5f && this.levelSettings != null && this.levelSettings.Ratio_1_5_CameraSize > 0f)
+		else if (mainCamera.aspect == 1.5f && this.levelSettings != null && this.levelSettings.Ratio_1_5_CameraSize > 0f)
 		{
-			main.orthographicSize = this.levelSettings.Ratio_1_5_CameraSize;
+			mainCamera.orthographicSize = this.levelSettings.Ratio_1_5_CameraSize;
 		}
 		else
 		{
-			main.orthographicSize = 3.7f;
+			mainCamera.orthographicSize = 3.7f;
 		}
-		main.rect = rect;
+		mainCamera.rect = rect;
 	}
 
 	public void OnLevelMessage(Event<LevelMessageEvent> obj)

@@ -92,15 +92,15 @@ public class MechanismButton : BaseBehaviour
         // buttonSprites[5]. A name without exactly one underscore, or an index out of range, gives
         // null.
         string spriteName = activeSprite.name;
-        string[] arr = spriteName.Split(new Char[] { '_' });
-        if (arr.Length != 2)
+        string[] nameParts = spriteName.Split(new Char[] { '_' });
+        if (nameParts.Length != 2)
         {
             return null;
         }
-        int numb = int.Parse(arr[1]) + 1;
+        int disabledIndex = int.Parse(nameParts[1]) + 1;
         try
         {
-            return buttonSprites[numb];
+            return buttonSprites[disabledIndex];
         }
         catch
         {

@@ -4,8 +4,8 @@ public class RopeItem : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		SpringJoint2D joist = GetComponent<SpringJoint2D>();
+		SpringJoint2D joint = GetComponent<SpringJoint2D>();
 		// The joint's own body is on this object, so the lookup starts at the parent.
-		joist.connectedBody = transform.parent.gameObject.GetComponentInParent<Rigidbody2D>();
+		joint.connectedBody = transform.parent.gameObject.GetComponentInParent<Rigidbody2D>();
 	}
 }

@@ -29,20 +29,20 @@ public class StartScreenManager : MonoBehaviour
 		{
 			return;
 		}
-		Camera main = Camera.main;
+		Camera mainCamera = Camera.main;
 		SpriteRenderer spriteRenderer = this.background.GetComponent<SpriteRenderer>();
 		float x = spriteRenderer.bounds.size.x;
 		float y = spriteRenderer.bounds.size.y;
 		// The visible world height is twice the orthographic size. For example, size 3.7 gives 7.4
 		// units.
-		float num = (float)(main.orthographicSize * 2.0);
-		print("worldScreenHeight:" + num);
-		float num2 = num / (float)Screen.height * (float)Screen.width;
-		print("worldScreenWidth:" + num2);
-		float num3 = num2 / x;
+		float worldScreenHeight = (float)(mainCamera.orthographicSize * 2.0);
+		print("worldScreenHeight:" + worldScreenHeight);
+		float worldScreenWidth = worldScreenHeight / (float)Screen.height * (float)Screen.width;
+		print("worldScreenWidth:" + worldScreenWidth);
+		float scale = worldScreenWidth / x;
 		// Both axes are scaled by the width ratio and then enlarged by 3 percent, so the
 		// background overfills the screen width.
-		Vector2 vector = new Vector2(this.background.transform.localScale.x * num3, this.background.transform.localScale.y * num3) * 1.03f;
+		Vector2 vector = new Vector2(this.background.transform.localScale.x * scale, this.background.transform.localScale.y * scale) * 1.03f;
 		this.background.transform.localScale = vector;
 		print("TRANSO");
 	}
