@@ -55,7 +55,7 @@ public class DoorOpeningClosing : BaseBehaviour
 	private void ConfigureButton()
 	{
 		// Without a linked MechanismButton, the door opens only when Open is called directly.
-		if (!(button == null))
+		if (button != null)
 		{
 			button.OnClick += this.ButtonClick;
 		}

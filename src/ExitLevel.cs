@@ -16,7 +16,7 @@ public class ExitLevel : MonoBehaviour
 		this.tadamAudio.mute = true;
 		if (this.levelManager == null)
 		{
-			this.levelManager = (UnityEngine.Object.FindObjectOfType(typeof(LevelManager)) as LevelManager);
+			this.levelManager = UnityEngine.Object.FindObjectOfType<LevelManager>();
 		}
 	}
 

@@ -82,7 +82,7 @@ public class GameManager : MonoBehaviour
 	{
 		if (this.soundManager == null)
 		{
-			this.soundManager = (UnityEngine.Object.FindObjectOfType(typeof(SoundsManager)) as SoundsManager);
+			this.soundManager = UnityEngine.Object.FindObjectOfType<SoundsManager>();
 		}
 		if (this.loadingScreen == null)
 		{

@@ -82,7 +82,7 @@ public class GrinderMachine : BaseBehaviour {
         while(true) {
             GameObject rockTempl = rockTemplates[Random.Range(0, rockTemplates.Length)];
             GameObject rock =
-                (GameObject) Instantiate(
+                Instantiate(
                     rockTempl,
                     spawnerObject.position,
                     Quaternion.Euler(0, 0, Random.Range(0f, 360f))

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using System.Collections;
 
@@ -20,14 +19,14 @@ public class GuidePointer_1_1_Manager : MonoBehaviour
 	{
 		this.pointer1.SetActive(true);
 		this.pointer2.SetActive(false);
-		EventDispatcher<OnPointerClickEvent>.OnEvent += new Action<Event<OnPointerClickEvent>>(this.OnPointerFingerTargedClicked);
-		EventDispatcher<LevelMessageEvent>.OnEvent += new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+		EventDispatcher<OnPointerClickEvent>.OnEvent += this.OnPointerFingerTargedClicked;
+		EventDispatcher<LevelMessageEvent>.OnEvent += this.OnLevelMessage;
 	}
 
 	private void OnDestroy()
 	{
-		EventDispatcher<OnPointerClickEvent>.OnEvent -= new Action<Event<OnPointerClickEvent>>(this.OnPointerFingerTargedClicked);
-		EventDispatcher<LevelMessageEvent>.OnEvent -= new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+		EventDispatcher<OnPointerClickEvent>.OnEvent -= this.OnPointerFingerTargedClicked;
+		EventDispatcher<LevelMessageEvent>.OnEvent -= this.OnLevelMessage;
 	}
 
 	private void OnPointerFingerTargedClicked(Event<OnPointerClickEvent> obj)

@@ -19,13 +19,7 @@ public class I18n_GameObjects : MonoBehaviour
 			Match match = this._regex.Match(gameObject.name);
 			if (match.Success)
 			{
-				print(string.Concat(new object[]
-				{
-					"LANG:",
-					gameObject.name,
-					"/",
-					match.Groups[1].Value == "RU" && GameManager.instance.Language == SystemLanguage.Russian
-				}));
+				print("LANG:" + gameObject.name + "/" + (match.Groups[1].Value == "RU" && GameManager.instance.Language == SystemLanguage.Russian));
 				// A tagged object ends up active only if its tag matches the current language;
 				// otherwise it is deactivated.
 				if (match.Groups[1].Value == "RU" && GameManager.instance.Language == SystemLanguage.Russian)

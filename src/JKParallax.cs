@@ -54,7 +54,7 @@ public class JKParallax : MonoBehaviour
 			Match match = this.NameRx.Match(gameObject.name);
 			if (match.Success)
 			{
-				JKParallax.ParallaxLayer item;
+				ParallaxLayer item;
 				item.transform = gameObject.transform;
 				// The number is negated. For example, "JKPrllx_0.5" gives -0.5, and the camera's change
 				// is taken as prev - current, so when the camera moves +2 on x the layer moves +1.
@@ -84,7 +84,7 @@ public class JKParallax : MonoBehaviour
 		}
 		if (this.prevCamPoint != this.cam.position)
 		{
-			foreach (JKParallax.ParallaxLayer parallaxLayer in this.paralaxLayers)
+			foreach (ParallaxLayer parallaxLayer in this.paralaxLayers)
 			{
 				// Each layer moves by the camera's change in position times its magnitude; z is
 				// left as it is.

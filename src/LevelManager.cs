@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using System.Collections;
 
@@ -31,7 +30,7 @@ public class LevelManager : MonoBehaviour
 	public void Awake()
 	{
 		// This subscribes on every Awake, even when instance is already set.
-		EventDispatcher<LevelMessageEvent>.OnEvent += new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+		EventDispatcher<LevelMessageEvent>.OnEvent += this.OnLevelMessage;
 		if (LevelManager.instance == null)
 		{
 			LevelManager.instance = this;
@@ -40,7 +39,7 @@ public class LevelManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		EventDispatcher<LevelMessageEvent>.OnEvent -= new Action<Event<LevelMessageEvent>>(this.OnLevelMessage);
+		EventDispatcher<LevelMessageEvent>.OnEvent -= this.OnLevelMessage;
 	}
 
 	private void Start()
@@ -60,19 +59,7 @@ public class LevelManager : MonoBehaviour
 		// and selects the iPad camera size.
 		int aspectTimesTen = (int)(mainCamera.aspect * 10f);
 		Rect rect = mainCamera.rect;
-		print(string.Concat(new object[]
-		{
-			"SSSSSSSSSS:",
-			mainCamera.aspect,
-			"/",
-			aspectTimesTen,
-			":",
-			Screen.width,
-			":",
-			Screen.height,
-			":",
-			(float)Screen.width / Screen.height * 100f
-		}));
+		print("SSSSSSSSSS:" + mainCamera.aspect + "/" + aspectTimesTen + ":" + Screen.width + ":" + Screen.height + ":" + ((float)Screen.width / Screen.height * 100f));
 		if (aspectTimesTen == 13)
 		{
 			if (this.levelSettings)

@@ -85,7 +85,7 @@ public class Player : BaseBehaviour {
 		get {
 			// Only the back wheel is driven, so its motor speed alone decides whether the car
 			// counts as moving.
-			return !(backWheel.motor.motorSpeed == 0);
+			return backWheel.motor.motorSpeed != 0;
 		}
 	}
 

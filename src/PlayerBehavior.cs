@@ -23,7 +23,7 @@ public enum PlayerLoopType
 [RequireComponent(typeof(BoxCollider))]
 public class PathGenerator : MonoBehaviour
 {
-	public System.Collections.Generic.List<ALVIVO.Assets.PlayerPath> pathList;
+	public List<PlayerPath> pathList;
 }
 
 public class PlayerBehavior : MonoBehaviour {

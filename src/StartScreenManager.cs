@@ -35,9 +35,9 @@ public class StartScreenManager : MonoBehaviour
 		float y = spriteRenderer.bounds.size.y;
 		// The visible world height is twice the orthographic size. For example, size 3.7 gives 7.4
 		// units.
-		float worldScreenHeight = (float)(mainCamera.orthographicSize * 2.0);
+		float worldScreenHeight = mainCamera.orthographicSize * 2f;
 		print("worldScreenHeight:" + worldScreenHeight);
-		float worldScreenWidth = worldScreenHeight / (float)Screen.height * (float)Screen.width;
+		float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 		print("worldScreenWidth:" + worldScreenWidth);
 		float scale = worldScreenWidth / x;
 		// Both axes are scaled by the width ratio and then enlarged by 3 percent, so the

@@ -17,7 +17,7 @@ public class TubeLoadSpawner : MonoBehaviour {
     {
         // Clones the template at its own pose under this object and activates it, so the template
         // itself may stay inactive.
-        GameObject load = (GameObject)Instantiate(loadTemplate, loadTemplate.transform.position, loadTemplate.transform.rotation);
+        GameObject load = Instantiate(loadTemplate, loadTemplate.transform.position, loadTemplate.transform.rotation);
         load.transform.parent = transform;
         load.transform.localScale = loadTemplate.transform.localScale;
         load.SetActive(true);

@@ -30,8 +30,7 @@ namespace UnityEngine
             go.transform.root.gameObject.kept = true;
         }
 
-        public static Object FindObjectOfType(Type type) { return FindAll(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindAll(typeof(T)).FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T)).Cast<T>().ToArray(); }
         internal static IEnumerable<Object> FindAll(Type type, bool inactive = false)
         {
@@ -45,7 +44,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
