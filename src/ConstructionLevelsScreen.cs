@@ -38,28 +38,27 @@ public class ConstructionLevelsScreen : MonoBehaviour
 		foreach (string levelName in allLevelNames)
 		{
 			LevelListElement levelElement = UnityEngine.Object.Instantiate(this.levelElementTemplate);
-			LevelListElement component = levelElement.GetComponent<LevelListElement>();
 			print("::::Next level" + MadLevelProfile.IsCompleted(levelName));
 			// The first level is active when not yet completed; any later level is active only if
 			// the level just before it was completed.
 			if (levelNumber == 1 && !MadLevelProfile.IsCompleted(levelName))
 			{
-				component.isLevelNextActive(true);
+				levelElement.isLevelNextActive(true);
 			}
 			else if (MadLevelProfile.IsCompleted(levelName))
 			{
-				component.IsLevelCompleted(true);
+				levelElement.IsLevelCompleted(true);
 				previousCompleted = true;
 			}
 			else
 			{
 				if (previousCompleted)
 				{
-					component.isLevelNextActive(true);
+					levelElement.isLevelNextActive(true);
 				}
 				else
 				{
-					component.isLevelLocked(true);
+					levelElement.isLevelLocked(true);
 				}
 				// After any level that is not completed, previousCompleted is cleared, so the levels
 				// after it stay locked.
@@ -67,23 +66,20 @@ public class ConstructionLevelsScreen : MonoBehaviour
 			}
 			for (int j = 1; j <= 3; j++)
 			{
-				component.DisplayStar(j, MadLevelProfile.GetLevelBoolean(levelName, "star_" + j));
+				levelElement.DisplayStar(j, MadLevelProfile.GetLevelBoolean(levelName, "star_" + j));
 			}
 			if (levelNumber == 1)
 			{
-				string[] nameParts = levelName.Split(new char[]
-				{
-					'_'
-				});
+				string[] nameParts = levelName.Split('_');
 				// The first level's button loads "<prefix>_StartHistory", where the prefix is the
 				// level name up to its first underscore.
-				component.button.levelName = string.Format("{0}_StartHistory", nameParts[0]);
+				levelElement.button.levelName = string.Format("{0}_StartHistory", nameParts[0]);
 			}
 			else
 			{
-				component.button.levelName = levelName;
+				levelElement.button.levelName = levelName;
 			}
-			component.SetNumber(levelNumber);
+			levelElement.SetNumber(levelNumber);
 			levelElement.transform.SetParent(this.grid.gameObject.transform);
 			// The scale is reset because reparenting into the canvas grid can change it.
 			levelElement.transform.localScale = new Vector3(1f, 1f, 1f);

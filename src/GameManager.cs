@@ -129,7 +129,6 @@ public class GameManager : MonoBehaviour
 			}
 			this.loadingScreen.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public void OpenCurrentLevelsMap()

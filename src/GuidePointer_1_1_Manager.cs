@@ -60,6 +60,5 @@ public class GuidePointer_1_1_Manager : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		this.pointer2.SetActive(true);
-		yield break;
 	}
 }

@@ -116,7 +116,6 @@ public class LevelManager : MonoBehaviour
 		SoundsManager.instance.lowSoundSnapshot.TransitionTo(2f);
 		yield return new WaitForSeconds(0.2f);
 		SoundsManager.instance.PlayLevelCompleteTadamSound(1f);
-		yield break;
 	}
 
 	private IEnumerator OnLevelCompleteAnimations()
@@ -135,7 +134,6 @@ public class LevelManager : MonoBehaviour
 		{
 			this.completeScreen.nextButton.gameObject.SetActive(true);
 		}
-		yield break;
 	}
 
 	public void DesperateSituation()
@@ -153,7 +151,6 @@ public class LevelManager : MonoBehaviour
 		this.uiElementsPanel.SetActive(false);
 		this.isLevelCompleted = true;
 		this.desperateSituationScreen.SetActive(true);
-		yield break;
 	}
 
 	/// <summary>

@@ -39,7 +39,6 @@ public class RollerControl : MonoBehaviour
         print("DRAG");
         var mpos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
         var shift = (mpos - controlPosition).normalized;
-        float angle = Vector2.Angle(Vector2.right, shift);
 
         float ang = Vector3.Angle(Vector3.right, shift);
 

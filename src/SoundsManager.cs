@@ -65,7 +65,6 @@ public class SoundsManager : MonoBehaviour {
             yield return new WaitForSeconds(3.0f);
         }
         StartCoroutine(PlayMainThemeBackgroundMusic());
-        yield break;
     }
 
     public IEnumerator PlayMainThemeBackgroundMusic()

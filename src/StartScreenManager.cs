@@ -42,8 +42,7 @@ public class StartScreenManager : MonoBehaviour
 		float scale = worldScreenWidth / x;
 		// Both axes are scaled by the width ratio and then enlarged by 3 percent, so the
 		// background overfills the screen width.
-		Vector2 vector = new Vector2(this.background.transform.localScale.x * scale, this.background.transform.localScale.y * scale) * 1.03f;
-		this.background.transform.localScale = vector;
+		this.background.transform.localScale = new Vector2(this.background.transform.localScale.x * scale, this.background.transform.localScale.y * scale) * 1.03f;
 		print("TRANSO");
 	}
 
