@@ -46,8 +46,8 @@ public class LevelManager : MonoBehaviour
 	{
 		Time.timeScale = 1f;
 		base.StartCoroutine(SoundsManager.instance.PlayLevelBackgroundMusic(MadLevelManager.MadLevel.currentLevelName));
-		// A value of -1 is SleepTimeout.NeverSleep, so the screen stays on during a level.
-		Screen.sleepTimeout = -1;
+		// The screen stays on during a level.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		print("SLEEP TIMEOUT:" + Screen.sleepTimeout + "," + SleepTimeout.NeverSleep);
 		this.ConfigureMainCamera();
 	}
